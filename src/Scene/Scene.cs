@@ -166,7 +166,7 @@ namespace Weltevik.Scene
                             if (i + lado >= 0 && i + lado <= 79) {
                                 // Only the vertical stretch with a nonzero integer part of lado is
                                 // written, and the while loop walks lado toward zero.
-                                frame[i + (int)lado, j] = (char)(frame[i, j] - copies[i, j] + 1);
+                                frame[i + (int)lado, j] = copies[i, j];
                             }
                             if (lado > 0)
                                 lado--;
