@@ -52,8 +52,8 @@ namespace Weltevik
             player.Load();
             player.Play();
 
-            var exit = true;
-            while (exit)
+            var running = true;
+            while (running)
             {
                 if (Console.KeyAvailable) return;
                 // The scene boundaries below are seconds since the start of the music and must
@@ -114,7 +114,7 @@ namespace Weltevik
                     // For the last seconds the screen is blank, and after 60 s the loop ends.
                     Draw(CleanScreen);
                 }
-                else exit = false;
+                else running = false;
 
                 if (sb.Elapsed < capTime)
                     Thread.Sleep(capTime - sb.Elapsed);
@@ -172,15 +172,15 @@ namespace Weltevik
         {
             // A new array is made each time, so writing to the source frame afterwards does not
             // change the copy.
-            char[,] thefuck = new char[80, 25];
+            char[,] copy = new char[80, 25];
             for (int i = 0; i < 80; i++)
             {
                 for (int j = 0; j < 25; j++)
                 {
-                    thefuck[i, j] = frame[i, j];
+                    copy[i, j] = frame[i, j];
                 }
             }
-            return thefuck;
+            return copy;
         }
         /// <summary>
         /// Beat length in seconds
