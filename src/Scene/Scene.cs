@@ -25,7 +25,6 @@ namespace Weltevik.Scene
                     // The x offset is weighted by 0.5, so a text cell's width counts half as much
                     // as its height and the shape comes out round on screen.
                     double distance = (x - j) * (x - j) * 0.5 + (y - i) * (y - i);
-                    double angle = Math.Atan2(x - j, y - i);
                     // This restarts on every beat of Program.Takt seconds and falls with the
                     // square of the time into the beat: 50 at the start, 10 at 0.2 s, about -161.6
                     // at 0.46 s.
@@ -88,8 +87,7 @@ namespace Weltevik.Scene
                         frame[x, y] = '█';
 
                     double distance2 = (x - k) * (x - k) * 0.5 + (y - l) * (y - l);
-                    double distancefinal2 = 50 - Math.Pow(elapsed.TotalSeconds % Program.Takt, 2) * 1000;
-                    if (distance2 < distancefinal2 / 5 + 40)
+                    if (distance2 < distancefinal / 5 + 40)
                         frame[x, y] = '█';
                 }
             }
