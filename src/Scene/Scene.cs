@@ -147,8 +147,8 @@ namespace Weltevik.Scene
         /// <returns></returns>
         public static char[,] Scaler(this char[,] frame, TimeSpan delta)
         {
-            // The sine is in [-3, 3], so the % 10 never changes it, and lado starts in [-2, 4].
-            double ladock = Math.Sin(delta.TotalMilliseconds / 100) * 3 % 10;
+            // The sine is in [-3, 3], so the % 10 never changes it, and offset starts in [-2, 4].
+            double swing = Math.Sin(delta.TotalMilliseconds / 100) * 3 % 10;
             // Cells are read from this snapshot so that cells copied earlier in the loop are not
             // copied again.
             char[,] copies = Program.CopyShit(frame);
@@ -158,17 +158,17 @@ namespace Weltevik.Scene
                 {
                     if (copies[i, j] != ' ')
                     {
-                        double lado = 1 + ladock;
-                        while ((int)lado != 0)
+                        double offset = 1 + swing;
+                        while ((int)offset != 0)
                         {
-                            if (i + lado >= 0 && i + lado <= 79) {
-                                // Only the vertical stretch with a nonzero integer part of lado is
-                                // written, and the while loop walks lado toward zero.
-                                frame[i + (int)lado, j] = copies[i, j];
+                            if (i + offset >= 0 && i + offset <= 79) {
+                                // Only the vertical stretch with a nonzero integer part of offset is
+                                // written, and the while loop walks offset toward zero.
+                                frame[i + (int)offset, j] = copies[i, j];
                             }
-                            if (lado > 0)
-                                lado--;
-                            else lado++;
+                            if (offset > 0)
+                                offset--;
+                            else offset++;
                         }
 
                     }
