@@ -229,7 +229,7 @@ namespace Weltevik.Scene
 
             // Each row of the pattern is drawn as an x column, so the 16x7 array comes out on
             // screen as a word 16 columns wide and 7 rows high.
-            char[,] kek =
+            char[,] word =
             {
                 {_,_,_,_,_,_,_},
                 {_,o,o,o,o,o,_},
@@ -249,22 +249,22 @@ namespace Weltevik.Scene
                 {_,_,_,_,_,_,_}
                
             };
-            for (int i = 0; i < kek.GetLength(0); i++)
+            for (int i = 0; i < word.GetLength(0); i++)
             {
-                for (int j = 0; j < kek.GetLength(1); j++)
+                for (int j = 0; j < word.GetLength(1); j++)
                 {
-                    if (kek[i, j] != ' ')
+                    if (word[i, j] != ' ')
                     {
-                        var magic = (i + (int)count) % 80;
-                        var magic2 = (j + (int)count) % 25;
+                        var wrappedX = (i + (int)count) % 80;
+                        var wrappedY = (j + (int)count) % 25;
                         // Once the word passes column 79 it wraps to the left edge by modulo, and
                         // its rows also move down by count modulo 25.
                         if (i + count > 79)
                         {
                           
-                            frame[magic, magic2] = kek[i, j];
+                            frame[wrappedX, wrappedY] = word[i, j];
 
-                        } else frame[i + (int)count, j] = kek[i, j];
+                        } else frame[i + (int)count, j] = word[i, j];
                         
                     }
                 }
