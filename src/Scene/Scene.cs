@@ -282,11 +282,11 @@ namespace Weltevik.Scene
             for (int i = 0; i < 80; i++) 
             {
                 // Integer division gives an amplitude of 0 at the edges, rising to 4 at column 40.
-                var tahoe = (40 - Math.Abs(i - 40))/10;
+                var amplitude = (40 - Math.Abs(i - 40))/10;
                 // The remainder of TotalMilliseconds modulo 1 is its fractional part, in [0, 1),
                 // so the row stays within 8.5 to 16.5 and always lands inside the 25 rows.
-                var sada = Math.Cos(i) * (delta.TotalMilliseconds % 1) * tahoe + 12.5;
-                frame[i, (int)sada] = '-';
+                var row = Math.Cos(i) * (delta.TotalMilliseconds % 1) * amplitude + 12.5;
+                frame[i, (int)row] = '-';
             }
             return frame;
         }
